@@ -38,7 +38,8 @@ public static class GameplayScene
 
     /// <summary>
     /// The ambulance drives into the refill point and stays there, a trigger contact every frame,
-    /// until it is released. A refill point already used is off, and nothing happens.
+    /// until it is released, for a minute at most. A refill point already used is off, and nothing
+    /// happens.
     /// </summary>
     public static void Refill()
     {
@@ -49,7 +50,7 @@ public static class GameplayScene
             return;
         }
         ambulance.SendMessage("OnTriggerEnter", petrol.GetComponent<Collider>());
-        while (ambulance.GetComponent<Rigidbody>().isKinematic && petrol.activeSelf)
+        for (int frame = 0; frame < 3600 && ambulance.GetComponent<Rigidbody>().isKinematic && petrol.activeSelf; frame++)
         {
             Time.Run(1f / 60);
             ambulance.SendMessage("OnTriggerStay", petrol.GetComponent<Collider>());

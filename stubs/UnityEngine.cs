@@ -293,16 +293,14 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying;
-
-        public void Play()
-        {
-            isPlaying = true;
-        }
 
         /// <summary>
-        /// A one-shot plays beside the clip and leaves nothing to read.
+        /// Sound is a blank placeholder: nothing is heard.
         /// </summary>
+        public void Play()
+        {
+        }
+
         public void PlayOneShot(AudioClip clip)
         {
         }

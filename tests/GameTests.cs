@@ -18,6 +18,18 @@ public class GameTests
     }
 
     /// <summary>
+    /// Lets the level's Timer run out: one second before 0:00, then a little over a second.
+    /// </summary>
+    static Timer RunOutOfTime(LevelManage lm, int level)
+    {
+        Timer timer = lm.Levels[level - 1].GetComponent<Timer>();
+        timer.Minutes = 0;
+        timer.Seconds = 1;
+        Time.Run(1.1f);
+        return timer;
+    }
+
+    /// <summary>
     /// Whether the red light, the blue light and the siren were on at some frame in half a second.
     /// </summary>
     static (bool, bool, bool) Lights(LevelManage lm)
@@ -98,10 +110,7 @@ public class GameTests
     public void TimeRevive_OpensTheDialogAtZeroThenRestartsWithTheLevelsBudget()
     {
         LevelManage lm = Play(5, 14);
-        Timer timer = lm.Levels[4].GetComponent<Timer>();
-        timer.Minutes = 0;
-        timer.Seconds = 3;
-        Time.Run(3.1f);
+        Timer timer = RunOutOfTime(lm, 5);
         Assert.True(lm.RewardedTimerVideoDialogue.activeSelf);
         Assert.False(timer.enabled);
         Assert.Equal(0, Time.timeScale);
@@ -117,10 +126,7 @@ public class GameTests
     public void Timer_AtZeroAsksForTheDialogOnce()
     {
         LevelManage lm = Play(1, 9);
-        Timer timer = lm.Levels[0].GetComponent<Timer>();
-        timer.Minutes = 0;
-        timer.Seconds = 1;
-        Time.Run(1.1f);
+        Timer timer = RunOutOfTime(lm, 1);
         Assert.True(lm.RewardedTimerVideoDialogue.activeSelf);
 
         lm.RewardedTimerVideoDialogue.SetActive(false);
