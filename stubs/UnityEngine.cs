@@ -16,7 +16,7 @@ namespace UnityEngine
         /// </summary>
         public static T FindObjectOfType<T>() where T : Object
         {
-            return GameObject.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+            return GameObject.ActiveComponents().OfType<T>().FirstOrDefault();
         }
     }
 
@@ -37,6 +37,14 @@ namespace UnityEngine
             transform = new Transform { gameObject = this };
             components.Add(transform);
             scene.Add(this);
+        }
+
+        /// <summary>
+        /// The components of the current scene's objects that are active in hierarchy.
+        /// </summary>
+        internal static IEnumerable<Component> ActiveComponents()
+        {
+            return scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components);
         }
 
         public GameObject gameObject => this;
@@ -183,8 +191,7 @@ namespace UnityEngine
             {
                 deltaTime = timeScale / 60f;
                 time += deltaTime;
-                List<MonoBehaviour> scripts = GameObject.scene.Where(go => go.activeInHierarchy)
-                    .SelectMany(go => go.components).OfType<MonoBehaviour>().Where(s => s.enabled).ToList();
+                List<MonoBehaviour> scripts = GameObject.ActiveComponents().OfType<MonoBehaviour>().Where(s => s.enabled).ToList();
                 foreach (MonoBehaviour script in scripts.Where(s => !s.started))
                 {
                     script.started = true;
