@@ -585,6 +585,7 @@ public class LevelManage : MonoBehaviour
 
     public void Resume()
     {
+        CancelInvoke("PauseDelay");
         GetComponent<AudioSource>().PlayOneShot(Buttonsound);
         AmbulanceSoundon.gameObject.GetComponent<PoliceLights>().activeLight = true;
         Time.timeScale = 1f;
@@ -638,8 +639,9 @@ public class LevelManage : MonoBehaviour
 
     public void ShowCompletePanel()
     {
-        // Unlocks the level after the current one. On level 10 this stores 11.
-        PlayerPrefs.SetInt("UnlockLevels", uservalue + 1);
+        // Unlocks the level after the current one, keeping any later level already unlocked. On
+        // level 10 this stores 11.
+        PlayerPrefs.SetInt("UnlockLevels", Mathf.Max(PlayerPrefs.GetInt("UnlockLevels"), uservalue + 1));
         LevelCompleteDialouge.SetActive(true);
         // Time freezes 2 s after the dialog opens so its animation can play.
         Invoke("CompleteTimescaledelay", 2f);

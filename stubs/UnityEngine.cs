@@ -153,6 +153,14 @@ namespace UnityEngine
             Time.invokes.Add((Time.time + time, this, methodName));
         }
 
+        /// <summary>
+        /// Drops this script's pending Invokes of the named method.
+        /// </summary>
+        public void CancelInvoke(string methodName)
+        {
+            Time.invokes.RemoveAll(i => i.script == this && i.method == methodName);
+        }
+
         public static void print(object message)
         {
             Console.WriteLine(message);
@@ -321,6 +329,14 @@ namespace UnityEngine
     /// <summary>
     /// Kept in memory for the process.
     /// </summary>
+    public static class Mathf
+    {
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
+    }
+
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();

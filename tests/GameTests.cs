@@ -195,6 +195,14 @@ public class GameTests
         Assert.Equal(1, Time.timeScale);
         Assert.False(lm.Pause_Dialouge_Box.activeSelf);
         Assert.Equal((true, true, true), Lights(lm));
+
+        // A Resume before the freeze cancels it.
+        lm.Pause();
+        Time.Run(1f);
+        lm.Resume();
+        Time.Run(1f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(lm.AmbulanceSoundon.GetComponent<PoliceLights>().activeLight);
     }
 
     [Fact]
@@ -236,6 +244,10 @@ public class GameTests
         Assert.Equal(1, Time.timeScale);
         Time.Run(2.1f);
         Assert.Equal(0, Time.timeScale);
+
+        // Completing an earlier level keeps the later levels unlocked.
+        Play(2, 1).onComplete();
+        Assert.Equal(4, PlayerPrefs.GetInt("UnlockLevels"));
     }
 
     [Fact]
