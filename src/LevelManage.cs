@@ -64,7 +64,7 @@ public class LevelManage : MonoBehaviour
     public Texture[] textures;
 
     GameObject Car;
-    GameObject Levelss;
+    GameObject ActiveLevel;
     Timer tc;
     Ambulance vc;
     /// <summary>
@@ -404,7 +404,7 @@ public class LevelManage : MonoBehaviour
         instnce = this;
         // The saved "Color" value indexes textures directly, so it must lie in
         // 0..textures.Length-1 or the loop throws.
-        int variable_one = PlayerPrefs.GetInt("Color");
+        int colorIndex = PlayerPrefs.GetInt("Color");
 
         meshes = gamObject.GetComponentsInChildren<MeshRenderer>();
 
@@ -413,7 +413,7 @@ public class LevelManage : MonoBehaviour
         {
             // Reading .material gives each renderer its own material instance, so only this
             // object's meshes change.
-            meshRend.material.mainTexture = textures[variable_one];
+            meshRend.material.mainTexture = textures[colorIndex];
         }
         
 
@@ -664,7 +664,7 @@ public class LevelManage : MonoBehaviour
         Car = GameObject.FindGameObjectWithTag("traffic");
         // Needs an object tagged "LevelL" with a Timer on it; otherwise the GetComponent below
         // throws on null.
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        ActiveLevel = GameObject.FindGameObjectWithTag("LevelL");
         if (check == "Health")
         {
             RewardedHealthVideoDialogue.SetActive(true);
@@ -674,7 +674,7 @@ public class LevelManage : MonoBehaviour
         {
             RewardedTimerVideoDialogue.SetActive(true);
         }
-        Levelss.gameObject.GetComponent<Timer>().enabled = false;
+        ActiveLevel.gameObject.GetComponent<Timer>().enabled = false;
 
         Time.timeScale = 0f;
     }
@@ -690,10 +690,10 @@ public class LevelManage : MonoBehaviour
         tc = FindObjectOfType<Timer>();
         Time.timeScale = 1f;
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        ActiveLevel = GameObject.FindGameObjectWithTag("LevelL");
         TimerReviveHealthBar.fillAmount = 1;
         RewardedTimerVideoDialogue.SetActive(false);
-        Levelss.gameObject.GetComponent<Timer>().enabled = true;
+        ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
         tc.revive();
 
         switch (uservalue)
@@ -704,7 +704,7 @@ public class LevelManage : MonoBehaviour
                 Time.timeScale = 1f;
                 tc.Minutes = 1;
                 tc.Seconds = 30;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 2:
@@ -712,7 +712,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 30;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 3:
@@ -720,7 +720,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 0;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 4:
@@ -728,7 +728,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 0;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 5:
@@ -736,7 +736,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 30;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 6:
@@ -744,7 +744,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 0;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 7:
@@ -752,7 +752,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 30;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 8:
@@ -760,7 +760,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 0;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 9:
@@ -768,7 +768,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 30;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
 
             case 10:
@@ -776,7 +776,7 @@ public class LevelManage : MonoBehaviour
                 tc.Seconds = 0;
                 Time.timeScale = 1f;
 
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
         }
     }
@@ -786,9 +786,9 @@ public class LevelManage : MonoBehaviour
         Time.timeScale = 1f;
         HealthReviveBar.fillAmount = 1;
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        ActiveLevel = GameObject.FindGameObjectWithTag("LevelL");
         RewardedHealthVideoDialogue.SetActive(false);
-        Levelss.gameObject.GetComponent<Timer>().enabled = true;
+        ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
         // Refills the ambulance health found in Start; the timer is re-enabled because the dialog
         // disabled it.
         vc.HealthBar.fillAmount = 1;
