@@ -326,9 +326,6 @@ namespace UnityEngine
         public static float volume = 1f;
     }
 
-    /// <summary>
-    /// Kept in memory for the process.
-    /// </summary>
     public static class Mathf
     {
         public static int Max(int a, int b)
@@ -337,6 +334,9 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Kept in memory for the process.
+    /// </summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
